@@ -6,6 +6,7 @@ using Torrimex.LoggingUtils;
 using Torrimex.RemotingCommon;
 using Torrimex.InteropCommon;
 using Torrimex.Cip.RemotingInterfaces;
+using TraceFilter = Torrimex.LoggingUtils.TraceFilter;
 
 namespace Torrimex.NMEA
 {
